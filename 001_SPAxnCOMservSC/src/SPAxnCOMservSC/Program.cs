@@ -228,6 +228,7 @@ namespace SPAxnCOMservSC
 
                     bytes = new byte[1024];
                     int bytesRec = sender.Receive(bytes);
+                    if (bytesRec == 0) break; // the client closed the connection
                     string data = Encoding.ASCII.GetString(bytes, 0, bytesRec);
 
                     string[] messages = data.Split(new char[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -501,217 +502,217 @@ namespace SPAxnCOMservSC
         private static void GetCurrentFileTime()
         {
             float retValue = 0;
-            analyzer?.GetCurrentFileTime( ref retValue );
+            analyzer?.GetCurrentFileTime( out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTotalFileTime()
         {
             float retValue = 0;
-            analyzer?.GetTotalFileTime(ref retValue);
+            analyzer?.GetTotalFileTime(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetCurrentFileSample()
         {
             uint retValue = 0;
-            analyzer?.GetCurrentFileSample(ref retValue);
+            analyzer?.GetCurrentFileSample(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTotalFileSamples()
         {
             uint retValue = 0;
-            analyzer?.GetTotalFileSamples(ref retValue);
+            analyzer?.GetTotalFileSamples(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetFFTCount()
         {
             int retValue = 0;
-            analyzer?.GetFFTCount(ref retValue);
+            analyzer?.GetFFTCount(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetOverloadCount()
         {
             int retValue = 0;
-            analyzer?.GetOverloadCount(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetOverloadCount(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakFrequency()
         {
             float retValue = 0;
-            analyzer?.GetPeakFrequency(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetPeakFrequency(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakFrequencyNth()
         {
             float retValue = 0;
-            analyzer?.GetPeakFrequencyNth(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue);
+            analyzer?.GetPeakFrequencyNth(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakFrequencyNthSpan()
         {
             float retValue = 0;
-            analyzer?.GetPeakFrequencyNthSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), ref retValue);
+            analyzer?.GetPeakFrequencyNthSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakAmplitude()
         {
             float retValue = 0;
-            analyzer?.GetPeakAmplitude(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetPeakAmplitude(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakAmplitudeNth()
         {
             float retValue = 0;
-            analyzer?.GetPeakAmplitudeNth(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue);
+            analyzer?.GetPeakAmplitudeNth(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakAmplitudeNthSpan()
         {
             float retValue = 0;
-            analyzer?.GetPeakAmplitudeNthSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), ref retValue);
+            analyzer?.GetPeakAmplitudeNthSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTotalPower()
         {
             float retValue = 0;
-            analyzer?.GetTotalPower(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue);
+            analyzer?.GetTotalPower(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
          }
 
         private static void GetTotalPowerSpan()
         {
             float retValue = 0;
-            analyzer?.GetTotalPowerSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), ref retValue);
+            analyzer?.GetTotalPowerSpan(int.Parse(parameters[0]), int.Parse(parameters[1]), float.Parse(parameters[2]), float.Parse(parameters[3]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTHD()
         {
             float retValue = 0;
-            analyzer?.GetTHD(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetTHD(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTHDSpan()
         {
             float retValue = 0;
-            analyzer?.GetTHDSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValue);
+            analyzer?.GetTHDSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTHD_N()
         {
             float retValue = 0;
-            analyzer?.GetTHD_N(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetTHD_N(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTHD_NSpan()
         {
             float retValue = 0;
-            analyzer?.GetTHD_NSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValue);
+            analyzer?.GetTHD_NSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetIMD()
         {
             float retValue = 0;
-            analyzer?.GetIMD(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetIMD(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSNR()
         {
             float retValue = 0;
-            analyzer?.GetSNR(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetSNR(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSNRSpan()
         {
             float retValue = 0;
-            analyzer?.GetSNRSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValue);
+            analyzer?.GetSNRSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSINAD()
         {
             float retValue = 0;
-            analyzer?.GetSINAD(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetSINAD(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSINADSpan()
         {
             float retValue = 0;
-            analyzer?.GetSINADSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValue);
+            analyzer?.GetSINADSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMarkerFrequency()
         {
             float retValue = 0;
-            analyzer?.GetMarkerFrequency(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue);
+            analyzer?.GetMarkerFrequency(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMarkerAmplitude()
         {
             float retValue = 0;
-            analyzer?.GetMarkerAmplitude(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue);
+            analyzer?.GetMarkerAmplitude(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void ConvertTimeToSample()
         {
             uint retValue = 0;
-            analyzer?.ConvertTimeToSample(float.Parse(parameters[0]), ref retValue);
+            analyzer?.ConvertTimeToSample(float.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void ConvertSampleToTime()
         {
             float retValue = 0;
-            analyzer?.ConvertSampleToTime(uint.Parse(parameters[0]), ref retValue);
+            analyzer?.ConvertSampleToTime(uint.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTimeSeriesValueFromTime()
         {
             float retValue = 0;
-            analyzer?.GetTimeSeriesValueFromTime(int.Parse(parameters[0]), float.Parse(parameters[1]), ref retValue);
+            analyzer?.GetTimeSeriesValueFromTime(int.Parse(parameters[0]), float.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetTimeSeriesValueFromSample()
         {
             float retValue = 0;
-            analyzer?.GetTimeSeriesValueFromSample(int.Parse(parameters[0]), uint.Parse(parameters[1]), ref retValue);
+            analyzer?.GetTimeSeriesValueFromSample(int.Parse(parameters[0]), uint.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMaxTimeSeriesValueInSegment()
         {
             float retValue = 0;
-            analyzer?.GetMaxTimeSeriesValueInSegment(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), ref retValue);
+            analyzer?.GetMaxTimeSeriesValueInSegment(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMinTimeSeriesValueInSegment()
         {
             float retValue = 0;
-            analyzer?.GetMinTimeSeriesValueInSegment(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), ref retValue);
+            analyzer?.GetMinTimeSeriesValueInSegment(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -742,21 +743,21 @@ namespace SPAxnCOMservSC
         private static void GetSpectrumMinFrequency()
         {
             float retValue = 0;
-            analyzer?.GetSpectrumMinFrequency(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetSpectrumMinFrequency(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSpectrumMaxFrequency()
         {
             float retValue = 0;
-            analyzer?.GetSpectrumMaxFrequency(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetSpectrumMaxFrequency(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetSpectrumValue()
         {
             float retValue = 0;
-            analyzer?.GetSpectrumValue(int.Parse(parameters[0]), float.Parse(parameters[1]), ref retValue);
+            analyzer?.GetSpectrumValue(int.Parse(parameters[0]), float.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -779,7 +780,7 @@ namespace SPAxnCOMservSC
         private static void GetPeakHoldSpectrumValue()
         {
             float retValue = 0;
-            analyzer?.GetPeakHoldSpectrumValue(int.Parse(parameters[0]), float.Parse(parameters[1]), ref retValue);
+            analyzer?.GetPeakHoldSpectrumValue(int.Parse(parameters[0]), float.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -802,7 +803,7 @@ namespace SPAxnCOMservSC
         private static void GetPhaseValue()
         {
             float retValue = 0;
-            analyzer?.GetPhaseValue(int.Parse(parameters[0]), float.Parse(parameters[1]), ref retValue);
+            analyzer?.GetPhaseValue(int.Parse(parameters[0]), float.Parse(parameters[1]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -825,22 +826,14 @@ namespace SPAxnCOMservSC
         private static void GetLeqValues()
         {
             float retValue_0 = 0, retValue_1 = 0, retValue_2 = 0, retValue_3 = 0, retValue_4 = 0, retValue_5 = 0, retValue_6 = 0, retValue_7 = 0, retValue_8 = 0;
-            analyzer?.GetLeqValues(int.Parse(parameters[0]), ref retValue_0, ref retValue_1, ref retValue_2, ref retValue_3, ref retValue_4, ref retValue_5, ref retValue_6, ref retValue_7, ref retValue_8);
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_0}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_1}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_2}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_3}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_4}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_5}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_6}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_7}"));
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue_8}"));
+            analyzer?.GetLeqValues(int.Parse(parameters[0]), out retValue_0, out retValue_1, out retValue_2, out retValue_3, out retValue_4, out retValue_5, out retValue_6, out retValue_7, out retValue_8);
+            sender.Send(Encoding.ASCII.GetBytes($"{retValue_0},{retValue_1},{retValue_2},{retValue_3},{retValue_4},{retValue_5},{retValue_6},{retValue_7},{retValue_8}"));
         }
 
         private static void IsRunning()
         {
             int retValue = 0;
-            analyzer?.IsRunning( ref retValue );
+            analyzer?.IsRunning( out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -1143,7 +1136,7 @@ namespace SPAxnCOMservSC
         private static void GetDigitalInputLineState()
         {
             ushort retValue = 0;
-            analyzer?.GetDigitalInputLineState(ref retValue);
+            analyzer?.GetDigitalInputLineState(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -1227,7 +1220,7 @@ namespace SPAxnCOMservSC
         private static void GetDelayFinderValue()
         {
             float retValue = 0;
-            analyzer?.GetDelayFinderValue(ref retValue);
+            analyzer?.GetDelayFinderValue(out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -1265,21 +1258,21 @@ namespace SPAxnCOMservSC
         private static void GetTriggerCount()
         {
             uint retValue = 0;
-            analyzer?.GetTriggerCount( ref retValue );
+            analyzer?.GetTriggerCount( out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMaxValueInTriggerSeries()
         {
             float retValue = 0;
-            analyzer?.GetMaxValueInTriggerSeries( int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetMaxValueInTriggerSeries( int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetMinValueInTriggerSeries()
         {
             float retValue = 0;
-            analyzer?.GetMinValueInTriggerSeries( int.Parse(parameters[0]), ref retValue );
+            analyzer?.GetMinValueInTriggerSeries( int.Parse(parameters[0]), out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -1294,28 +1287,28 @@ namespace SPAxnCOMservSC
         private static void GetPeakHoldFrequency()
         {
             float retValue = 0;
-            analyzer?.GetPeakHoldFrequency( int.Parse(parameters[0]), ref retValue );
+            analyzer?.GetPeakHoldFrequency( int.Parse(parameters[0]), out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakHoldAmplitude()
         {
             float retValue = 0;
-            analyzer?.GetPeakHoldAmplitude( int.Parse(parameters[0]), ref retValue );
+            analyzer?.GetPeakHoldAmplitude( int.Parse(parameters[0]), out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetPeakHoldTotalPower()
         {
             float retValue = 0;
-            analyzer?.GetPeakHoldTotalPower(int.Parse(parameters[0]), int.Parse(parameters[1]), ref retValue );
+            analyzer?.GetPeakHoldTotalPower(int.Parse(parameters[0]), int.Parse(parameters[1]), out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
         private static void GetCSEL()
         {
             float retValue = 0;
-            analyzer?.GetCSEL(int.Parse(parameters[0]), ref retValue );
+            analyzer?.GetCSEL(int.Parse(parameters[0]), out retValue );
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 
@@ -1327,7 +1320,7 @@ namespace SPAxnCOMservSC
         private static void GetAlertState()
         {
             int retValue = 0;
-            analyzer?.GetAlertState(int.Parse(parameters[0]), ref retValue);
+            analyzer?.GetAlertState(int.Parse(parameters[0]), out retValue);
             sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
         }
 

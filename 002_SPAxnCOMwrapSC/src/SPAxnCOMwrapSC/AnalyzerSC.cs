@@ -71,7 +71,7 @@ namespace SPAxnCOMwrapSC
                     // Read the registry for the location of the dll (HKEY_CLASSES_ROOT\CLSID\{17C32AD1-604B-451A-8904-073B245358F6})
                     // to construct the path to SPAxnCOMservSC.exe
                     var key = Registry.ClassesRoot.OpenSubKey(@"CLSID\{17C32AD1-604B-451A-8904-073B245358F6}\InprocServer32");
-                    string dllPath = (string)key.GetValue("CodeBase");
+                    string dllPath = new Uri((string)key.GetValue("CodeBase")).LocalPath;
                     logger?.Error(Path.Combine(Path.GetDirectoryName(dllPath), "SPAxnCOMservSC.exe"), "");
 
 
@@ -169,7 +169,9 @@ namespace SPAxnCOMwrapSC
 
             bytes = new byte[length];
 
-            sender.Receive(bytes, 0, bytes.Length, SocketFlags.None);
+            int received = 0;
+            while (received < length)
+                received += sender.Receive(bytes, received, length - received, SocketFlags.None);
 
             var floats = new float[bytes.Length / sizeof(float)];
 
@@ -1259,7 +1261,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetTimeSeriesFromFileSegmentSample(channel, startSample, stopSample, ref arrayTimes, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetTimeSeriesFromFile {0},{1},{2}", channel, startSample, stopSample));
+                SendCall(string.Format("GetTimeSeriesFromFileSegmentSample {0},{1},{2}", channel, startSample, stopSample));
                 arrayTimes = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1554,7 +1556,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetPhaseInSpan(channel, startHz, stopHz, ref arrayFreq, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetPhase {0},{1},{2}", channel, startHz, stopHz));
+                SendCall(string.Format("GetPhaseInSpan {0},{1},{2}", channel, startHz, stopHz));
                 arrayFreq = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1587,7 +1589,7 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetLegValues {0}", channel));
+                SendCall(string.Format("GetLeqValues {0}", channel));
                 int length = sender.Receive(bytes);
                 string values = Encoding.ASCII.GetString(bytes, 0, length);
                 string[] tokens = values.Split(',');

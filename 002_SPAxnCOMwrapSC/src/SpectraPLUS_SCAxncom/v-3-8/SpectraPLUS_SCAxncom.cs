@@ -5,7 +5,9 @@ namespace SpectraPLUS_SCAutomationLib
 	[System.Runtime.InteropServices.ComImport()]
 	[System.Runtime.InteropServices.Guid("74EF3806-4A7C-4CDB-8243-D583010F0875")]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+#if !INTEROP_ASSEMBLY
 	[System.Runtime.InteropServices.TypeIdentifier()]
+#endif
 	public interface ISpectraPLUS_SC
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -368,6 +370,15 @@ namespace SpectraPLUS_SCAutomationLib
 		void ResetCSEL();
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		void GetAlertState([System.Runtime.InteropServices.In()] int channel_ext, out int alert_state);
+	}
+
+	[System.Runtime.InteropServices.ComImport()]
+	[System.Runtime.InteropServices.Guid("74EF3806-4A7C-4CDB-8243-D583010F0875")]
+#if !INTEROP_ASSEMBLY
+	[System.Runtime.InteropServices.TypeIdentifier()]
+#endif
+	public interface SpectraPLUS_SCClass : ISpectraPLUS_SC
+	{
 	}
 }
 
