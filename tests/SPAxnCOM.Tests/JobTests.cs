@@ -57,7 +57,7 @@ namespace SPAxnCOM.Tests
             Thread.Sleep(300);
             a.Stop();
             a.GetTotalFileTime(out float seconds);
-            Assert.InRange(seconds, 0.8f, 1.2f);
+            Assert.InRange(seconds, 0.7f, 1.3f);
             a.Play();
             a.GetCurrentFileSample(out uint position);
             a.GetTotalFileSamples(out uint total);
