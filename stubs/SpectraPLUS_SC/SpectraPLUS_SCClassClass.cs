@@ -196,6 +196,7 @@ namespace SpectraPLUS_SCAutomationLib
 
         void Edit(long start, long stop, bool copy, bool remove, bool mute)
         {
+            if (signal == null) return;
             start = Math.Max(0, Math.Min(start, Total));
             stop = Math.Max(start, Math.Min(stop, Total));
             if (copy) clipboard = signal.Select(s => s.Skip((int)start).Take((int)(stop - start)).ToArray()).ToArray();
