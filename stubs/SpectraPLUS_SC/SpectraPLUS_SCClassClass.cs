@@ -132,41 +132,42 @@ namespace SpectraPLUS_SCAutomationLib
             return n >= 1 && n <= peaks.Count ? peaks[n - 1] : -1;
         }
 
-        static double Sum(double[] a, int lo, int hi) => Enumerable.Range(lo, Math.Max(0, hi - lo + 1)).Sum(k => Power(a[k]));
+        static double Sum(double[] a, (int lo, int hi) s) => Enumerable.Range(s.lo, Math.Max(0, s.hi - s.lo + 1)).Sum(k => Power(a[k]));
 
         double Harmonics(double[] a, int peak, int hi) => Enumerable.Range(2, 4).Select(h => h * peak).Where(k => k <= hi).Sum(k => Power(a[k]));
 
-        double Thd(int ch, int lo, int hi)
+        double Thd(int ch, (int lo, int hi) s)
         {
             var a = Amp(ch);
-            int k = PeakBin(a, lo, hi);
-            return 100 * Math.Sqrt(Harmonics(a, k, hi) / Power(a[k]));
+            int k = PeakBin(a, s.lo, s.hi);
+            return 100 * Math.Sqrt(Harmonics(a, k, s.hi) / Power(a[k]));
         }
 
-        double ThdN(int ch, int lo, int hi)
+        double ThdN(int ch, (int lo, int hi) s)
         {
             var a = Amp(ch);
-            int k = PeakBin(a, lo, hi);
-            return 100 * Math.Sqrt(Math.Max(0, Sum(a, lo, hi) - Sum(a, Math.Max(lo, k - 1), Math.Min(hi, k + 1))) / Power(a[k]));
+            int k = PeakBin(a, s.lo, s.hi);
+            return 100 * Math.Sqrt(Math.Max(0, Sum(a, s) - Sum(a, (Math.Max(s.lo, k - 1), Math.Min(s.hi, k + 1)))) / Power(a[k]));
         }
 
-        double Snr(int ch, int lo, int hi)
+        double Snr(int ch, (int lo, int hi) s)
         {
             var a = Amp(ch);
-            int k = PeakBin(a, lo, hi);
-            return Db10(Power(a[k]) / Math.Max(Sum(a, lo, hi) - Power(a[k]) - Harmonics(a, k, hi), 1e-30));
+            int k = PeakBin(a, s.lo, s.hi);
+            return Db10(Power(a[k]) / Math.Max(Sum(a, s) - Power(a[k]) - Harmonics(a, k, s.hi), 1e-30));
         }
 
-        double Sinad(int ch, int lo, int hi)
+        double Sinad(int ch, (int lo, int hi) s)
         {
             var a = Amp(ch);
-            int k = PeakBin(a, lo, hi);
-            return Db10(Sum(a, lo, hi) / Math.Max(Sum(a, lo, hi) - Power(a[k]), 1e-30));
+            int k = PeakBin(a, s.lo, s.hi);
+            double total = Sum(a, s);
+            return Db10(total / Math.Max(total - Power(a[k]), 1e-30));
         }
 
-        void Arrays(double[] values, int lo, int hi, ref Array psaFrequencies, ref Array psaData)
+        void Arrays(double[] values, (int lo, int hi) s, ref Array psaFrequencies, ref Array psaData)
         {
-            var bins = Enumerable.Range(lo, Math.Max(0, hi - lo + 1)).ToArray();
+            var bins = Enumerable.Range(s.lo, Math.Max(0, s.hi - s.lo + 1)).ToArray();
             psaFrequencies = bins.Select(k => (float)Hz(k)).ToArray();
             psaData = bins.Select(k => (float)values[k]).ToArray();
         }
@@ -338,8 +339,8 @@ namespace SpectraPLUS_SCAutomationLib
 
         // spectrum data
 
-        public void GetSpectrum(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Amp(channel), 0, N / 2 - 1, ref psaFrequencies, ref psaData);
-        public void GetSpectrumInSpan(int channel_ext, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Amp(channel_ext), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi, ref psaFrequencies, ref psaData);
+        public void GetSpectrum(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Amp(channel), (0, N / 2 - 1), ref psaFrequencies, ref psaData);
+        public void GetSpectrumInSpan(int channel_ext, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Amp(channel_ext), Span(startHz, stopHz), ref psaFrequencies, ref psaData);
         public void GetSpectrumValue(int channel_ext, float freqHz, out float value) => value = (float)Amp(channel_ext)[Bin(freqHz)];
         public void GetSpectrumMinFrequency(int channel_ext, out float freq) => freq = 0;
         public void GetSpectrumMaxFrequency(int channel_ext, out float freq) => freq = (float)Hz(N / 2 - 1);
@@ -347,12 +348,12 @@ namespace SpectraPLUS_SCAutomationLib
         public void GetComplexSpectrumInSpan(int channel_ext, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaDataR, ref Array psaDataI)
         {
             var x = Fft(channel_ext);
-            Arrays(x.Select(c => c.Real).ToArray(), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi, ref psaFrequencies, ref psaDataR);
-            Arrays(x.Select(c => c.Imaginary).ToArray(), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi, ref psaFrequencies, ref psaDataI);
+            Arrays(x.Select(c => c.Real).ToArray(), Span(startHz, stopHz), ref psaFrequencies, ref psaDataR);
+            Arrays(x.Select(c => c.Imaginary).ToArray(), Span(startHz, stopHz), ref psaFrequencies, ref psaDataI);
         }
         double[] Phase(int ch) => Fft(ch).Select(c => c.Phase * 180 / Math.PI).ToArray();
-        public void GetPhase(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Phase(channel), 0, N / 2 - 1, ref psaFrequencies, ref psaData);
-        public void GetPhaseInSpan(int channel, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Phase(channel), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi, ref psaFrequencies, ref psaData);
+        public void GetPhase(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Phase(channel), (0, N / 2 - 1), ref psaFrequencies, ref psaData);
+        public void GetPhaseInSpan(int channel, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Phase(channel), Span(startHz, stopHz), ref psaFrequencies, ref psaData);
         public void GetPhaseValue(int channel_ext, float freqHz, out float value) => value = (float)Phase(channel_ext)[Bin(freqHz)];
         public void ClearSpectrum(int channel_ext) => cleared[Ch(channel_ext)] = true;
 
@@ -361,12 +362,12 @@ namespace SpectraPLUS_SCAutomationLib
         public void SetPeakHold(int channel, int peak_hold_type) => Set("PeakHold" + channel, peak_hold_type);
         public void ResetPeakHold(int channel) => hold[Ch(channel)] = null;
         public void ClearPeakHoldSpectrum(int channel_ext) => hold[Ch(channel_ext)] = null;
-        public void GetPeakHoldSpectrum(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Held(channel), 0, N / 2 - 1, ref psaFrequencies, ref psaData);
-        public void GetPeakHoldSpectrumInSpan(int channel_ext, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Held(channel_ext), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi, ref psaFrequencies, ref psaData);
+        public void GetPeakHoldSpectrum(int channel, ref Array psaFrequencies, ref Array psaData) => Arrays(Held(channel), (0, N / 2 - 1), ref psaFrequencies, ref psaData);
+        public void GetPeakHoldSpectrumInSpan(int channel_ext, float startHz, float stopHz, ref Array psaFrequencies, ref Array psaData) => Arrays(Held(channel_ext), Span(startHz, stopHz), ref psaFrequencies, ref psaData);
         public void GetPeakHoldSpectrumValue(int channel_ext, float freqHz, out float value) => value = (float)Held(channel_ext)[Bin(freqHz)];
         public void GetPeakHoldFrequency(int channel_ext, out float freq) => freq = (float)Hz(PeakBin(Held(channel_ext), 1, N / 2 - 1));
         public void GetPeakHoldAmplitude(int channel_ext, out float amplitude) => amplitude = (float)Held(channel_ext)[PeakBin(Held(channel_ext), 1, N / 2 - 1)];
-        public void GetPeakHoldTotalPower(int channel_ext, int weighting, out float power) => power = (float)Db10(Sum(Held(channel_ext), 0, N / 2 - 1));
+        public void GetPeakHoldTotalPower(int channel_ext, int weighting, out float power) => power = (float)Db10(Sum(Held(channel_ext), (0, N / 2 - 1)));
 
         // measurements and markers
 
@@ -387,16 +388,16 @@ namespace SpectraPLUS_SCAutomationLib
             int k = NthPeakBin(a, peak_number, lo, hi);
             amplitude = k < 0 ? (float)Floor : (float)a[k];
         }
-        public void GetTotalPower(int channel_ext, int weighting, out float power) => power = (float)Db10(Sum(Amp(channel_ext), 0, N / 2 - 1));
-        public void GetTotalPowerSpan(int channel_ext, int weighting, float startHz, float stopHz, out float power) => power = (float)Db10(Sum(Amp(channel_ext), Span(startHz, stopHz).lo, Span(startHz, stopHz).hi));
-        public void GetTHD(int channel_ext, out float thd) => thd = (float)Thd(channel_ext, 1, N / 2 - 1);
-        public void GetTHDSpan(int channel_ext, float startHz, float stopHz, out float thd) => thd = (float)Thd(channel_ext, Span(startHz, stopHz).lo, Span(startHz, stopHz).hi);
-        public void GetTHD_N(int channel_ext, out float thd_n) => thd_n = (float)ThdN(channel_ext, 1, N / 2 - 1);
-        public void GetTHD_NSpan(int channel_ext, float startHz, float stopHz, out float thd_n) => thd_n = (float)ThdN(channel_ext, Span(startHz, stopHz).lo, Span(startHz, stopHz).hi);
-        public void GetSNR(int channel_ext, out float snr) => snr = (float)Snr(channel_ext, 1, N / 2 - 1);
-        public void GetSNRSpan(int channel_ext, float startHz, float stopHz, out float snr) => snr = (float)Snr(channel_ext, Span(startHz, stopHz).lo, Span(startHz, stopHz).hi);
-        public void GetSINAD(int channel_ext, out float sinad) => sinad = (float)Sinad(channel_ext, 1, N / 2 - 1);
-        public void GetSINADSpan(int channel_ext, float startHz, float stopHz, out float sinad) => sinad = (float)Sinad(channel_ext, Span(startHz, stopHz).lo, Span(startHz, stopHz).hi);
+        public void GetTotalPower(int channel_ext, int weighting, out float power) => power = (float)Db10(Sum(Amp(channel_ext), (0, N / 2 - 1)));
+        public void GetTotalPowerSpan(int channel_ext, int weighting, float startHz, float stopHz, out float power) => power = (float)Db10(Sum(Amp(channel_ext), Span(startHz, stopHz)));
+        public void GetTHD(int channel_ext, out float thd) => thd = (float)Thd(channel_ext, (1, N / 2 - 1));
+        public void GetTHDSpan(int channel_ext, float startHz, float stopHz, out float thd) => thd = (float)Thd(channel_ext, Span(startHz, stopHz));
+        public void GetTHD_N(int channel_ext, out float thd_n) => thd_n = (float)ThdN(channel_ext, (1, N / 2 - 1));
+        public void GetTHD_NSpan(int channel_ext, float startHz, float stopHz, out float thd_n) => thd_n = (float)ThdN(channel_ext, Span(startHz, stopHz));
+        public void GetSNR(int channel_ext, out float snr) => snr = (float)Snr(channel_ext, (1, N / 2 - 1));
+        public void GetSNRSpan(int channel_ext, float startHz, float stopHz, out float snr) => snr = (float)Snr(channel_ext, Span(startHz, stopHz));
+        public void GetSINAD(int channel_ext, out float sinad) => sinad = (float)Sinad(channel_ext, (1, N / 2 - 1));
+        public void GetSINADSpan(int channel_ext, float startHz, float stopHz, out float sinad) => sinad = (float)Sinad(channel_ext, Span(startHz, stopHz));
         public void GetIMD(int channel_ext, out float imd)
         {
             var a = Amp(channel_ext);
@@ -519,7 +520,7 @@ namespace SpectraPLUS_SCAutomationLib
 
         public void OpenTHDvsFreq() => Set("THDvsFreqWindow", "open");
         public void CloseTHDvsFreq() => Set("THDvsFreqWindow", "closed");
-        public void RunTHDvsFreq() => thdRows.Add(string.Format(Inv, "{0}\t{1}", Num("GeneratorFreq1", 1000), Thd(1, 1, N / 2 - 1)));
+        public void RunTHDvsFreq() => thdRows.Add(string.Format(Inv, "{0}\t{1}", Num("GeneratorFreq1", 1000), Thd(1, (1, N / 2 - 1))));
         public void SaveTHDvsFreq(string thd_filename) => File.WriteAllLines(thd_filename, thdRows);
 
         // triggers and metadata
