@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
@@ -7,6 +8,7 @@ using Microsoft.Win32;
 using NAudio.Wave;
 using SPAxnCOMwrapSC;
 using Xunit;
+using Xunit.Sdk;
 
 namespace SPAxnCOM.Tests
 {
@@ -85,6 +87,20 @@ namespace SPAxnCOM.Tests
                 Directory.Delete(logFolder, true);
             }
         }
+    }
+
+    // runs a test as a client in a locale whose decimal separator is a comma
+    public class CommaDecimalsAttribute : BeforeAfterTestAttribute
+    {
+        CultureInfo culture;
+
+        public override void Before(MethodInfo methodUnderTest)
+        {
+            culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        }
+
+        public override void After(MethodInfo methodUnderTest) => CultureInfo.CurrentCulture = culture;
     }
 
     [CollectionDefinition("analyzer")]

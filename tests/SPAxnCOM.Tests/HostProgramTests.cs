@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using SPAxnCOMwrapSC;
 using Xunit;
 
@@ -23,10 +24,11 @@ namespace SPAxnCOM.Tests
 
         public void Dispose() => Directory.Delete(home, true);
 
-        // the server with this test's home folder, so that its log goes there
+        // the server with this test's home folder, so that its log goes there, in a locale whose decimal separator is a comma
         Process Start(string arguments)
         {
             var info = new ProcessStartInfo(AnalyzerFixture.ServerExe, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+            info.EnvironmentVariables["LC_ALL"] = "de_DE.UTF-8";
             info.EnvironmentVariables["HOME"] = home;
             info.EnvironmentVariables["USERPROFILE"] = home;
             return Process.Start(info);
@@ -84,13 +86,21 @@ namespace SPAxnCOM.Tests
             WithServer((client, server) =>
             {
                 // several tab-ended messages in one read, one of them with no arguments at all
-                Send(client, "Init*2,server.txt\tSetFFTsize*256\tRun\tIsRunning*\t");
+                Send(client, "Init*0,server.txt\tSetFFTsize*256\tRun\tIsRunning*\t");
                 Assert.Equal("1", Reply(client));
-                Send(client, "GetSpectrum*1\t");
+                // a message that arrives in two reads (issue: fragments parsed as separate messages)
+                Send(client, "GetSpec");
+                Thread.Sleep(200);
+                Send(client, "trum*1\t");
                 float[] freqs = Floats(client), data = Floats(client);
                 Assert.Equal(128, freqs.Length);
                 Assert.Equal(128, data.Length);
                 Assert.Equal(375f, freqs[2]);
+                // numbers read and written with a dot in the comma locale (issue: decimal parameters misparsed)
+                Send(client, "ConvertTimeToSample*0.05\t");
+                Assert.Equal("2400", Reply(client));
+                Send(client, "ConvertSampleToTime*2400\t");
+                Assert.Equal("0.05", Reply(client));
                 client.Close();
                 // the server leaves its loop when the client has gone (issue: a server that never ends)
                 Assert.True(server.WaitForExit(5000));
@@ -103,7 +113,8 @@ namespace SPAxnCOM.Tests
         {
             WithServer((client, server) =>
             {
-                Send(client, "Init*2,server.txt\tNoSuchCall*1,2\tGetPeakFrequency*one\t");
+                // errors are logged at the most detailed level too (issue: inverted level comparison)
+                Send(client, "Init*0,server.txt\tNoSuchCall*1,2\tGetPeakFrequency*one\t");
                 client.ReceiveTimeout = 1000;
                 Assert.Throws<SocketException>(() => Reply(client));
                 client.ReceiveTimeout = 5000;

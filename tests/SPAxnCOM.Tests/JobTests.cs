@@ -101,7 +101,7 @@ namespace SPAxnCOM.Tests
             Assert.Equal(1000f, peak);
         }
 
-        [Fact]
+        [Fact, CommaDecimals]
         public void FileOpenSaveAndNavigation()
         {
             var a = fixture.Fresh();
@@ -603,6 +603,11 @@ namespace SPAxnCOM.Tests
             a.SetMetadata("<take id='7'>room A</take>");
             a.GetMetadata(out string text);
             Assert.Equal("<take id='7'>room A</take>", text);
+            // tab-indented, with commas, and longer than one socket read (issue: metadata cut short)
+            string xml = "<takes>\n" + string.Concat(Enumerable.Range(1, 40).Select(i => string.Format("\t<take id='{0}'>room A, mic 2 * 3</take>\n", i))) + "</takes>";
+            a.SetMetadata(xml);
+            a.GetMetadata(out text);
+            Assert.Equal(xml, text);
         }
     }
 }

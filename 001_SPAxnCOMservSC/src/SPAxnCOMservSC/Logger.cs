@@ -24,7 +24,7 @@ namespace SPAxnCOMwrapSC
         private void Log(LogLevel level, string message, string stackTrace = "")
         {
             var levelsText = new string[3] { "INF", "WRN", "ERR" };
-            if (level <= logLevel && !string.IsNullOrEmpty(fullLogName))
+            if (level >= logLevel && !string.IsNullOrEmpty(fullLogName))
             {
                 string msg = caller + "\t" + DateTime.Now.ToShortDateString() + " "
                                         + DateTime.Now.ToString("HH:mm:ss.fff") + " [" + levelsText[(int)level] + "] "

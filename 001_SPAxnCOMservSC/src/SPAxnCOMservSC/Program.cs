@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 using SpectraPLUS_SCAutomationLib;
 
 namespace SPAxnCOMservSC
@@ -203,6 +204,9 @@ namespace SPAxnCOMservSC
 
         static void Main(string[] args)
         {
+            var culture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
+            culture.NumberFormat = CultureInfo.InvariantCulture.NumberFormat; // numbers in messages and replies are written with a dot, in any locale
+            CultureInfo.CurrentCulture = culture;
             if (args.Length == 1 && int.TryParse(args[0], out portNumber)) StartServer();
         }
 
@@ -222,6 +226,8 @@ namespace SPAxnCOMservSC
                 sender = listener.Accept();
 
                 byte[] bytes = null;
+                Decoder utf8 = Encoding.UTF8.GetDecoder();
+                string rest = string.Empty; // the start of a message whose tab has not arrived yet
 
                 while (true)
                 {
@@ -229,19 +235,25 @@ namespace SPAxnCOMservSC
                     bytes = new byte[1024];
                     int bytesRec = sender.Receive(bytes);
                     if (bytesRec == 0) break; // the client closed the connection
-                    string data = Encoding.ASCII.GetString(bytes, 0, bytesRec);
+                    char[] chars = new char[utf8.GetCharCount(bytes, 0, bytesRec)];
+                    string data = rest + new string(chars, 0, utf8.GetChars(bytes, 0, bytesRec, chars, 0));
+                    rest = data.Substring(data.LastIndexOf('\t') + 1);
 
-                    string[] messages = data.Split(new char[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] messages = data.Substring(0, data.Length - rest.Length).Split(new char[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
                     foreach (string msg in messages) {
 
                         Console.WriteLine(msg);
 
-                        string[] splitMessage_ = msg.Split(new char[] { '*' });
+                        string[] splitMessage_ = msg.Split(new char[] { '*' }, 2);
 
                         if (splitMessage_.Length > 1)
                         {
                             parameters = splitMessage_[1].Split(new char[] { ',' }).ToList();
+                        }
+                        else
+                        {
+                            parameters = new List<string>();
                         }
 
                         if (splitMessage_[0].StartsWith("Init"))
@@ -277,6 +289,7 @@ namespace SPAxnCOMservSC
 
             }
             catch (Exception ex) {
+                Console.Error.WriteLine(ex.Message);
                 logger?.Error(ex.Message, "");
             }
 
@@ -1245,14 +1258,14 @@ namespace SPAxnCOMservSC
 
         private static void SetMetadata()
         {
-            analyzer?.SetMetadata( parameters[0] );
+            analyzer?.SetMetadata( WebUtility.UrlDecode(parameters[0]) );
         }
 
         private static void GetMetadata()
         {
             string retValue = string.Empty;
             analyzer?.GetMetadata( ref retValue );
-            sender.Send(Encoding.ASCII.GetBytes($"{retValue}"));
+            new BinaryWriter(new NetworkStream(sender)).Write(retValue); // its UTF-8 length, then the text, which may be longer than one read
         }
 
         private static void GetTriggerCount()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Net;
 using SpectraPLUS_SCAutomationLib;
@@ -37,7 +38,7 @@ namespace SPAxnCOMwrapSC
 
         public void Init()
         {
-            int loglevel = 2;
+            int loglevel = 0;
             string UserDocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             string logfolder = Path.Combine(UserDocs, @"SpectraPLUS_SC\Log");
             string Errorlog = Path.Combine(logfolder, @"COM_API_ErrorLog.txt");
@@ -60,6 +61,7 @@ namespace SPAxnCOMwrapSC
 
             if (analyzer == null) //if doesn't work, launches SPAx SC through a separate host process
             {
+                Process SPAserv = null;
                 try
                 {
                     int port = 11000;
@@ -76,7 +78,7 @@ namespace SPAxnCOMwrapSC
 
 
                     //launches SPAxnCOMserv, a C++ runtime project that provides an API at the port above
-                    Process SPAserv = Process.Start(Path.Combine(Path.GetDirectoryName(dllPath), "SPAxnCOMservSC.exe"), string.Format("{0}", port));
+                    SPAserv = Process.Start(Path.Combine(Path.GetDirectoryName(dllPath), "SPAxnCOMservSC.exe"), string.Format("{0}", port));
                     Thread.Sleep(500);
                     if (SPAserv != null)
                         logger?.Info("Started host process");
@@ -120,7 +122,10 @@ namespace SPAxnCOMwrapSC
 
                 catch (Exception e)
                 {
+                    sender?.Close();
                     sender = null;
+                    if (SPAserv != null && !SPAserv.HasExited)
+                        SPAserv.Kill(); // it would wait for a connection that never comes
                     logger?.Error(e.Message ?? "", e.StackTrace);
                 }
             }
@@ -156,14 +161,15 @@ namespace SPAxnCOMwrapSC
             else
                 message += "*";
 
-            sender.Send(Encoding.ASCII.GetBytes(message + '\t'));
+            sender.Send(Encoding.UTF8.GetBytes(message + '\t'));
         }
 
         //whenever there is a return type float[], they're converted into bytes then sent, then re-converted into floats
         private float[] ReceiveArrayOfFloat()
         {
             byte[] bytes = new byte[16];
-            sender.Receive(bytes, 4, SocketFlags.None);
+            if (sender.Receive(bytes, 4, SocketFlags.None) == 0)
+                throw new SocketException((int)SocketError.ConnectionReset); // the host process closed the connection
 
             int length = System.BitConverter.ToInt32(bytes, 0);
 
@@ -171,7 +177,12 @@ namespace SPAxnCOMwrapSC
 
             int received = 0;
             while (received < length)
-                received += sender.Receive(bytes, received, length - received, SocketFlags.None);
+            {
+                int count = sender.Receive(bytes, received, length - received, SocketFlags.None);
+                if (count == 0)
+                    throw new SocketException((int)SocketError.ConnectionReset); // the host process closed the connection
+                received += count;
+            }
 
             var floats = new float[bytes.Length / sizeof(float)];
 
@@ -292,7 +303,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileGoToTime(seconds);
             else if (sender != null)
-                SendCall(string.Format("FileGoToTime {0}", seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileGoToTime {0}", seconds));
         }
 
         public void FileGoToSample(uint sample)
@@ -308,7 +319,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FilePlaySegmentTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FilePlaySegmentTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FilePlaySegmentTime {0},{1}", start_seconds, stop_seconds));
         }
 
         public void FilePlaySegmentSample(uint start_sample, uint stop_sample)
@@ -324,7 +335,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileFilterSegmentTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileFilterSegmentTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileFilterSegmentTime {0},{1}", start_seconds, stop_seconds));
         }
 
         public void FileFilterSegmentSample(uint start_sample, uint stop_sample)
@@ -340,7 +351,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileProcessSegmentTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileProcessSegmentTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileProcessSegmentTime {0},{1}", start_seconds, stop_seconds));
         }
 
         public void FileProcessSegmentSample(uint start_sample, uint stop_sample)
@@ -420,7 +431,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetMarkerFreq(channel, marker, freqHz);
             else if (sender != null)
-                SendCall(string.Format("SetMarkerFreq {0},{1},{2}", channel, marker, freqHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetMarkerFreq {0},{1},{2}", channel, marker, freqHz));
         }
 
         public void RunGenerator()
@@ -452,7 +463,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetGeneratorLevel(channel_sig, levelDBFS);
             else if (sender != null)
-                SendCall(string.Format("SetGeneratorLevel {0},{1}", channel_sig, levelDBFS));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetGeneratorLevel {0},{1}", channel_sig, levelDBFS));
         }
 
         public void LoadConfig(string cfg_filename)
@@ -508,7 +519,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.CalibrateToExternalSource(channel, source_level);
             else if (sender != null)
-                SendCall(string.Format("CalibrateToExternalSource {0},{1}", channel, source_level));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "CalibrateToExternalSource {0},{1}", channel, source_level));
         }
 
         /// <summary>
@@ -526,7 +537,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall("GetCurrentFileTime");
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
             seconds = topass;
         }
@@ -547,7 +558,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall("GetTotalFileTime");
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             seconds = topass;
@@ -655,7 +666,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakFrequency {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -678,7 +689,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakFrequencyNth {0},{1}", channel_ext, peak_number));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -701,9 +712,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetPeakFrequencyNthSpan {0},{1},{2},{3}", channel_ext, peak_number, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPeakFrequencyNthSpan {0},{1},{2},{3}", channel_ext, peak_number, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -725,7 +736,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakAmplitude {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             amplitude = topass;
@@ -748,7 +759,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakAmplitudeNth {0},{1}", channel_ext, peak_number));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             amplitude = topass;
@@ -771,9 +782,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetPeakAmplitudeNthSpan {0},{1},{2},{3}", channel_ext, peak_number, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPeakAmplitudeNthSpan {0},{1},{2},{3}", channel_ext, peak_number, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             amplitude = topass;
@@ -796,7 +807,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetTotalPower {0},{1}", channel_ext, weighting));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             power = topass;
@@ -820,9 +831,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetTotalPowerSpan {0},{1},{2},{3}", channel_ext, weighting, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetTotalPowerSpan {0},{1},{2},{3}", channel_ext, weighting, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             power = topass;
@@ -844,7 +855,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetTHD {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             thd = topass;
@@ -866,9 +877,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetTHDSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetTHDSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             thd = topass;
@@ -890,7 +901,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetTHD_N {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             thd_n = topass;
@@ -912,9 +923,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetTHD_NSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetTHD_NSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             thd_n = topass;
@@ -936,7 +947,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetIMD {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             imd = topass;
@@ -958,7 +969,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetSNR {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             snr = topass;
@@ -980,9 +991,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetSNRSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetSNRSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             snr = topass;
@@ -1004,7 +1015,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetSINAD {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             sinad = topass;
@@ -1026,9 +1037,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetSINADSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetSINADSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             sinad = topass;
@@ -1051,7 +1062,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMarkerFrequency {0},{1}", channel_ext, marker));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -1074,7 +1085,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMarkerAmplitude {0},{1}", channel_ext, marker));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             amplitude = topass;
@@ -1094,7 +1105,7 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("ConvertTimeToSample {0}", time_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "ConvertTimeToSample {0}", time_seconds));
                 int length = sender.Receive(bytes);
                 topass = uint.Parse(Encoding.ASCII.GetString(bytes, 0, length));
             }
@@ -1118,7 +1129,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("ConvertSampleToTime {0}", sample));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             time_seconds = topass;
@@ -1139,9 +1150,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetTimeSeriesValueFromTime {0},{1}", channel, time_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetTimeSeriesValueFromTime {0},{1}", channel, time_seconds));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1164,7 +1175,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetTimeSeriesValueFromSample {0},{1}", channel, sample));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1188,7 +1199,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMaxTimeSeriesValueInSegment {0},{1},{2}", channel, startSample, stopSample));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1212,7 +1223,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMinTimeSeriesValueInSegment {0},{1},{2}", channel, startSample, stopSample));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1288,7 +1299,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetTimeSeriesFromFileSegmentTime(channel, startSecs, stopSecs, ref arrayTimes, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetTimeSeriesFromFileSegmentTime {0},{1},{2}", channel, startSecs, stopSecs));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetTimeSeriesFromFileSegmentTime {0},{1},{2}", channel, startSecs, stopSecs));
                 arrayTimes = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1316,7 +1327,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetSpectrumMinFrequency {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -1339,7 +1350,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetSpectrumMaxFrequency {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -1360,9 +1371,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetSpectrumValue {0},{1}", channel_ext, freqHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetSpectrumValue {0},{1}", channel_ext, freqHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1408,7 +1419,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetSpectrumInSpan(channel_ext, startHz, stopHz, ref arrayFreq, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 arrayFreq = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1434,9 +1445,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetPeakHoldSpectrumValue {0},{1}", channel_ext, freqHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPeakHoldSpectrumValue {0},{1}", channel_ext, freqHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1481,7 +1492,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetPeakHoldSpectrumInSpan(channel_ext, startHz, stopHz, ref arrayFreq, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetPeakHoldSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPeakHoldSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 arrayFreq = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1508,9 +1519,9 @@ namespace SPAxnCOMwrapSC
             else if (sender != null)
             {
                 byte[] bytes = new byte[1024];
-                SendCall(string.Format("GetPhaseValue {0},{1}", channel_ext, freqHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPhaseValue {0},{1}", channel_ext, freqHz));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -1556,7 +1567,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetPhaseInSpan(channel, startHz, stopHz, ref arrayFreq, ref arrayData);
             else if (sender != null)
             {
-                SendCall(string.Format("GetPhaseInSpan {0},{1},{2}", channel, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetPhaseInSpan {0},{1},{2}", channel, startHz, stopHz));
                 arrayFreq = ReceiveArrayOfFloat();
                 arrayData = ReceiveArrayOfFloat();
             }
@@ -1595,15 +1606,15 @@ namespace SPAxnCOMwrapSC
                 string[] tokens = values.Split(',');
 
                 //the values come back as one comma-delimited string
-                LeqT = float.Parse(tokens[0]);
-                Leq = float.Parse(tokens[1]);
-                Lsel = float.Parse(tokens[2]);
-                Lpk = float.Parse(tokens[3]);
-                Lmax = float.Parse(tokens[4]);
-                Lmin = float.Parse(tokens[5]);
-                L10 = float.Parse(tokens[6]);
-                L50 = float.Parse(tokens[7]);
-                L90 = float.Parse(tokens[8]);
+                LeqT = float.Parse(tokens[0], CultureInfo.InvariantCulture);
+                Leq = float.Parse(tokens[1], CultureInfo.InvariantCulture);
+                Lsel = float.Parse(tokens[2], CultureInfo.InvariantCulture);
+                Lpk = float.Parse(tokens[3], CultureInfo.InvariantCulture);
+                Lmax = float.Parse(tokens[4], CultureInfo.InvariantCulture);
+                Lmin = float.Parse(tokens[5], CultureInfo.InvariantCulture);
+                L10 = float.Parse(tokens[6], CultureInfo.InvariantCulture);
+                L50 = float.Parse(tokens[7], CultureInfo.InvariantCulture);
+                L90 = float.Parse(tokens[8], CultureInfo.InvariantCulture);
 
             }            
         }
@@ -1828,7 +1839,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetSpectrumPlotFrequencySpan(channel_ext, freq_start, freq_stop);
             else if (sender != null)
-                SendCall(string.Format("SetSpectrumPlotFrequencySpan {0},{1},{2}", channel_ext, freq_start, freq_stop));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetSpectrumPlotFrequencySpan {0},{1},{2}", channel_ext, freq_start, freq_stop));
         }
 
         /// <summary>
@@ -1841,7 +1852,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetSpectrumPlotTop(channel_ext, plot_top);
             else if (sender != null)
-                SendCall(string.Format("SetSpectrumPlotTop {0},{1}", channel_ext, plot_top));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetSpectrumPlotTop {0},{1}", channel_ext, plot_top));
         }
 
         /// <summary>
@@ -1854,7 +1865,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetSpectrumPlotRange(channel_ext, plot_range);
             else if (sender != null)
-                SendCall(string.Format("SetSpectrumPlotRange {0},{1}", channel_ext, plot_range));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetSpectrumPlotRange {0},{1}", channel_ext, plot_range));
         }
 
         /// <summary>
@@ -1867,7 +1878,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetSpectrumPlotGraphType(channel_ext, graph_type);
             else if (sender != null)
-                SendCall(string.Format("SetSpectrumPlotGraphType {0},{1}", channel_ext, graph_type));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetSpectrumPlotGraphType {0},{1}", channel_ext, graph_type));
         }
 
         /// <summary>
@@ -2042,7 +2053,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetRunControl(run_mode, fft_limit, time_limit_secs, start_delay_secs);
             else if (sender != null)
-                SendCall(string.Format("SetRunControl {0},{1},{2},{3}", run_mode, fft_limit, time_limit_secs, start_delay_secs));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetRunControl {0},{1},{2},{3}", run_mode, fft_limit, time_limit_secs, start_delay_secs));
         }
 
         /// <summary>
@@ -2055,7 +2066,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileCutTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileCutTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileCutTime {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2081,7 +2092,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileCopyTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileCopyTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileCopyTime {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2106,7 +2117,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FilePasteTime(paste_position_seconds);
             else if (sender != null)
-                SendCall(string.Format("FilePasteTime {0}", paste_position_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FilePasteTime {0}", paste_position_seconds));
         }
 
         /// <summary>
@@ -2131,7 +2142,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileMuteTime(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileMuteTime {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileMuteTime {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2182,7 +2193,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetGeneratorFreq(channel_sig, freqHz);
             else if (sender != null)
-                SendCall(string.Format("SetGeneratorFreq {0},{1}", channel_sig, freqHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetGeneratorFreq {0},{1}", channel_sig, freqHz));
         }
 
         /// <summary>
@@ -2270,7 +2281,7 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetComplexSpectrumInSpan(channel_ext, startHz, stopHz, ref arrayFreq, ref arrayDataR, ref arrayDataI);
             else if (sender != null)
             {
-                SendCall(string.Format("GetComplexSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "GetComplexSpectrumInSpan {0},{1},{2}", channel_ext, startHz, stopHz));
                 arrayFreq = ReceiveArrayOfFloat();
                 arrayDataR = ReceiveArrayOfFloat();
                 arrayDataI = ReceiveArrayOfFloat();
@@ -2295,7 +2306,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetTriggerThreshold(threshold_pct);
             else if (sender != null)
-                SendCall(string.Format("SetTriggerThreshold {0}", threshold_pct));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetTriggerThreshold {0}", threshold_pct));
         }
 
         /// <summary>
@@ -2308,7 +2319,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.CalibrateToZeroDBr(channel, freq);
             else if (sender != null)
-                SendCall(string.Format("CalibrateToZeroDBr {0},{1}", channel, freq));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "CalibrateToZeroDBr {0},{1}", channel, freq));
         }
 
         /// <summary>
@@ -2437,7 +2448,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileBuildSpectrogramPlot(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileBuildSpectrogramPlot {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileBuildSpectrogramPlot {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2450,7 +2461,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.FileBuildSurfacePlot(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("FileBuildSurfacePlot {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "FileBuildSurfacePlot {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2463,7 +2474,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetTimeSeriesPlotTimeSpan(start_seconds, stop_seconds);
             else if (sender != null)
-                SendCall(string.Format("SetTimeSeriesPlotTimeSpan {0},{1}", start_seconds, stop_seconds));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetTimeSeriesPlotTimeSpan {0},{1}", start_seconds, stop_seconds));
         }
 
         /// <summary>
@@ -2628,7 +2639,7 @@ namespace SPAxnCOMwrapSC
                 SendCall("GetDelayFinderValue");
                 int length = sender.Receive(bytes);
 
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
 
             }
 
@@ -2644,7 +2655,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetCrossChannelDelay(delay);
             else if (sender != null)
-                SendCall(string.Format("SetCrossChannelDelay {0}", delay));
+                SendCall(string.Format(CultureInfo.InvariantCulture, "SetCrossChannelDelay {0}", delay));
         }
 
         /// <summary>
@@ -2695,7 +2706,7 @@ namespace SPAxnCOMwrapSC
             if (analyzer != null)
                 analyzer.SetMetadata(szMetadata);
             else if (sender != null)
-                SendCall("SetMetadata " + szMetadata);
+                SendCall("SetMetadata " + WebUtility.UrlEncode(szMetadata)); // tabs and commas in the text would end it early
         }
 
         /// <summary>
@@ -2710,10 +2721,8 @@ namespace SPAxnCOMwrapSC
                 analyzer.GetMetadata(ref topass);
             else if (sender != null)
             {
-                byte[] bytes = new byte[1024];
                 SendCall("GetMetadata");
-                int length = sender.Receive(bytes);
-                topass = Encoding.ASCII.GetString(bytes, 0, length);
+                topass = new BinaryReader(new NetworkStream(sender)).ReadString(); // its UTF-8 length, then the text
             }
             
             szMetadata = topass;
@@ -2756,7 +2765,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMaxValueInTriggerSeries {0}", channel));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             value = topass;
@@ -2778,7 +2787,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetMinValueInTriggerSeries {0}", channel));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
             value = topass;
         }
@@ -2823,7 +2832,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakHoldFrequency {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             freq = topass;
@@ -2845,7 +2854,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakHoldAmplitude {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             amplitude = topass;
@@ -2868,7 +2877,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetPeakHoldTotalPower {0},{1}", channel_ext, weighting));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             power = topass;
@@ -2890,7 +2899,7 @@ namespace SPAxnCOMwrapSC
                 byte[] bytes = new byte[1024];
                 SendCall(string.Format("GetCSEL {0}", channel_ext));
                 int length = sender.Receive(bytes);
-                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length));
+                topass = float.Parse(Encoding.ASCII.GetString(bytes, 0, length), CultureInfo.InvariantCulture);
             }
 
             csel = topass;
