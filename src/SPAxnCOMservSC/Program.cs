@@ -298,7 +298,7 @@ namespace SPAxnCOMservSC
         private static void SendArrayOfFloat(Array arr)
         {
             byte[] byteArray_ = new byte[arr.Length * sizeof(float)];
-            byte[] dataLength = BitConverter.GetBytes((int)byteArray_.Length);
+            byte[] dataLength = BitConverter.GetBytes(byteArray_.Length);
 
             sender.Send(dataLength);
             Buffer.BlockCopy(arr, 0, byteArray_, 0, byteArray_.Length);
@@ -731,26 +731,26 @@ namespace SPAxnCOMservSC
 
         private static void GetTimeSeriesFromFile()
         {
-            Array retValues = null, retTimes = null;
-            analyzer?.GetTimeSeriesFromFile(int.Parse(parameters[0]), ref retValues, ref retTimes);
-            SendArrayOfFloat(retValues);
+            Array retTimes = null, retValues = null;
+            analyzer?.GetTimeSeriesFromFile(int.Parse(parameters[0]), ref retTimes, ref retValues);
             SendArrayOfFloat(retTimes);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetTimeSeriesFromFileSegmentSample()
         {
-            Array retValues = null, retTimes = null;
-            analyzer?.GetTimeSeriesFromFileSegmentSample(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), ref retValues, ref retTimes);
-            SendArrayOfFloat(retValues);
+            Array retTimes = null, retValues = null;
+            analyzer?.GetTimeSeriesFromFileSegmentSample(int.Parse(parameters[0]), uint.Parse(parameters[1]), uint.Parse(parameters[2]), ref retTimes, ref retValues);
             SendArrayOfFloat(retTimes);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetTimeSeriesFromFileSegmentTime()
         {
-            Array retValues = null, retTimes = null;
-            analyzer?.GetTimeSeriesFromFileSegmentTime(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValues, ref retTimes);
-            SendArrayOfFloat(retValues);
+            Array retTimes = null, retValues = null;
+            analyzer?.GetTimeSeriesFromFileSegmentTime(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retTimes, ref retValues);
             SendArrayOfFloat(retTimes);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetSpectrumMinFrequency()
@@ -776,18 +776,18 @@ namespace SPAxnCOMservSC
 
         private static void GetSpectrum()
         {
-            Array retValues = null, retFrequencies = null;
-            analyzer?.GetSpectrum(int.Parse(parameters[0]), ref retValues, ref retFrequencies);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetSpectrum(int.Parse(parameters[0]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetSpectrumInSpan()
         {
-            Array retValues = null, retFrequencies = null;
-            analyzer?.GetSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValues, ref retFrequencies);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetPeakHoldSpectrumValue()
@@ -799,18 +799,18 @@ namespace SPAxnCOMservSC
 
         private static void GetPeakHoldSpectrum()
         {
-            Array retValues = null, retFrequencies = null;
-            analyzer?.GetPeakHoldSpectrum(int.Parse(parameters[0]), ref retValues, ref retFrequencies);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetPeakHoldSpectrum(int.Parse(parameters[0]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetPeakHoldSpectrumInSpan()
         {
-            Array retValues = null, retFrequencies = null;
-            analyzer?.GetPeakHoldSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValues, ref retFrequencies);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetPeakHoldSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetPhaseValue()
@@ -822,18 +822,18 @@ namespace SPAxnCOMservSC
 
         private static void GetPhase()
         {
-            Array retValue = null, retFrequencies = null;
-            analyzer?.GetPhase(int.Parse(parameters[0]), ref retValue, ref retFrequencies);
-            SendArrayOfFloat(retValue);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetPhase(int.Parse(parameters[0]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetPhaseInSpan()
         {
-            Array retValue = null, retFrequencies = null;
-            analyzer?.GetPhaseInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValue, ref retFrequencies);
-            SendArrayOfFloat(retValue);
+            Array retFrequencies = null, retValues = null;
+            analyzer?.GetPhaseInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retFrequencies, ref retValues);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetLeqValues()
@@ -1092,19 +1092,19 @@ namespace SPAxnCOMservSC
 
         private static void GetComplexSpectrum()
         {
-            Array retValues = null, retFrequencies = null, retValuesImag = null;
-            analyzer?.GetComplexSpectrum(int.Parse(parameters[0]), ref retValues, ref retFrequencies, ref retValuesImag);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null, retValuesImag = null;
+            analyzer?.GetComplexSpectrum(int.Parse(parameters[0]), ref retFrequencies, ref retValues, ref retValuesImag);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
             SendArrayOfFloat(retValuesImag);
         }
 
         private static void GetComplexSpectrumInSpan()
         {
-            Array retValues = null, retFrequencies = null, retValuesImag = null;
-            analyzer?.GetComplexSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retValues, ref retFrequencies, ref retValuesImag);
-            SendArrayOfFloat(retValues);
+            Array retFrequencies = null, retValues = null, retValuesImag = null;
+            analyzer?.GetComplexSpectrumInSpan(int.Parse(parameters[0]), float.Parse(parameters[1]), float.Parse(parameters[2]), ref retFrequencies, ref retValues, ref retValuesImag);
             SendArrayOfFloat(retFrequencies);
+            SendArrayOfFloat(retValues);
             SendArrayOfFloat(retValuesImag);
         }
 
@@ -1291,10 +1291,10 @@ namespace SPAxnCOMservSC
 
         private static void GetTriggerTimeSeries()
         {
-            Array retValues = null, retTimes = null;
-            analyzer?.GetTriggerTimeSeries(int.Parse(parameters[0]), ref retValues, ref retTimes);
-            SendArrayOfFloat(retValues);
+            Array retTimes = null, retValues = null;
+            analyzer?.GetTriggerTimeSeries(int.Parse(parameters[0]), ref retTimes, ref retValues);
             SendArrayOfFloat(retTimes);
+            SendArrayOfFloat(retValues);
         }
 
         private static void GetPeakHoldFrequency()
